@@ -47,12 +47,12 @@ namespace IxlaRel.OpenGL.UI.Controls
             this.marginLeft = marginLeft;
             this.marginRight = marginRight;
 
-            // Setting Zoom runs UpdateSize, which reads background, so the background must exist
-            // before the setter's results are relied on.
-            Zoom = zoom;
             // The background starts at the label's frame and is then resized to the label plus the
             // margins.
             background = new FNRectangle(label.Frame, 0, Color.Transparent);
+            // Setting Zoom runs UpdateSize, which reads background, so the background is created
+            // first.
+            Zoom = zoom;
             UpdateMargins();
             
             // UpdateMargins already resized through the Margins setter; this call repeats it so
