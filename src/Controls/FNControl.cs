@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using IxlaRel.OpenGL.Shared;
+using IxlaRel.OpenGL.UI.RealWearSupport;
 
 namespace IxlaRel.OpenGL.UI.Controls
 {
@@ -15,6 +16,8 @@ namespace IxlaRel.OpenGL.UI.Controls
 		protected bool needsRefresh = true;
 		protected FNControlList controls;
 		protected FNRectangle background;
+		protected RwView rwView;
+		protected RwControl rwControl;
 
 		string name;
 		Rectangle frame;
@@ -168,6 +171,30 @@ namespace IxlaRel.OpenGL.UI.Controls
 			VirtualView = null;
 		}
 
+		/// <summary>
+		/// The RealWear view that shows this control.
+		/// </summary>
+		public RwView RwView
+		{
+			get { return rwView; }
+			set
+			{
+				rwView = value;
+				SetNeedsRefresh();
+			}
+		}
+
+		/// <summary>
+		/// The RealWear control that wraps this control.
+		/// </summary>
+		public RwControl RwControl
+		{
+			get { return rwControl; }
+			set { rwControl = value; }
+		}
+
+		internal List<FNPanGestureRecognizer> GestureRecognizers { get; } = new List<FNPanGestureRecognizer>();
+
 		public event EventHandler Tapped;
 
 		public virtual void Tap()
@@ -228,12 +255,19 @@ namespace IxlaRel.OpenGL.UI.Controls
 		}
 
 		/// <summary>
-		/// Handle touch input; the location is in canvas coordinates. A press and release inside the
-		/// control taps it.
+		/// Handle touch input; the location is in canvas coordinates. The gesture recognizers of this
+		/// control and of the controls it is inside see the touch; a press and release inside the
+		/// control that did not pan taps it.
 		/// </summary>
 		public virtual void HandleTouchInput(FNTouchInput input)
 		{
-			if (input.Action == FNInputAction.Up && canvas != null && new Rectangle(canvas.CanvasLocation(this), Size).Contains(input.Location))
+			bool panned = false;
+			for (var control = this; control != null; control = control.Parent)
+			{
+				foreach (var recognizer in control.GestureRecognizers.ToArray())
+					panned |= recognizer.HandleTouch(input);
+			}
+			if (!panned && input.Action == FNInputAction.Up && canvas != null && new Rectangle(canvas.CanvasLocation(this), Size).Contains(input.Location))
 				Tap();
 		}
 

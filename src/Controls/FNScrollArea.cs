@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 
+using IxlaRel.OpenGL.Res;
 using IxlaRel.OpenGL.UI.Automation;
 using IxlaRel.OpenGL.UI.RealWearSupport;
 
@@ -149,19 +150,17 @@ namespace IxlaRel.OpenGL.UI.Controls
 								// visible 400 and content 2000 that is 0.18 of the range, 288 px.
 								vScrollBar.Position += (float)VisibleContentSize.Height * 9 / contentArea.Height / 10;
 								vScrollBar.FirePositionChanged();
-								// The commands are registered with refresh: false, so the view is
-								// refreshed here.
+								// RwButton's constructor refreshes only the button itself, so the
+								// view is refreshed here.
 								rwView.Refresh();
-							}, FNRes.Str.ScrollDown, ontoPrevious: false, refresh: false, highlightOnHover: true, imageName: null,
-							imageX: Width + 10, imageY: 40, textOrientation: TextOrientation.Right);
+							}, FNRes.Str.ScrollDown, dx: Width + 10, dy: 40, orientation: TextOrientation.Right);
 
 							rwScrollUp = rwView.RegisterCommand("ScrollUp", this, () =>
 							{
 								vScrollBar.Position -= (float)VisibleContentSize.Height * 9 / contentArea.Height / 10;
 								vScrollBar.FirePositionChanged();
 								rwView.Refresh();
-							}, FNRes.Str.ScrollUp, ontoPrevious: false, refresh: false, highlightOnHover: true, imageName: null,
-							imageX: Width + 10, imageY: 0, textOrientation: TextOrientation.Right);
+							}, FNRes.Str.ScrollUp, dx: Width + 10, dy: 0, orientation: TextOrientation.Right);
 
 
 						}
@@ -267,7 +266,7 @@ namespace IxlaRel.OpenGL.UI.Controls
 		public override void HandleKeyInput(FNKeyInput input)
 		{
 			// Keys with modifiers always pass to the base handler.
-			if (handleMovementKeys && input.Modifiers == FNModifier.None)
+			if (handleMovementKeys && input.Modifiers == FNModifierKeys.None)
 			{
 				switch (input.Key)
 				{

@@ -5,6 +5,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Android.Util;
+using IxlaRel.OpenGL.Res;
 using IxlaRel.OpenGL.UI.Controls;
 
 namespace IxlaRel.OpenGL.UI.RealWearSupport

@@ -54,6 +54,13 @@ namespace IxlaRel.OpenGL.UI.Tests
 			Touch(canvas, MotionEventActions.Up, to, 1000);
 		}
 
+		public static void Wheel(FNCanvas canvas, Point at, float notches)
+		{
+			var e = MotionEvent.Obtain(0, 0, MotionEventActions.Scroll, at.X, at.Y, 0);
+			e.SetAxisValue(Axis.Vscroll, notches);
+			canvas.OnGenericMotionEvent(e);
+		}
+
 		public static void Key(FNCanvas canvas, Keycode key, MetaKeyStates meta = MetaKeyStates.None)
 		{
 			canvas.OnKeyDown(key, new KeyEvent(KeyEventActions.Down, key, meta));
