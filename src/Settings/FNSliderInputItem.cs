@@ -59,8 +59,9 @@ namespace IxlaRel.OpenGL.UI.Settings
 				border = new FNBorder(borderControl, DefaultBorderWidth, Color.FromArgb(147, 150, 153));
 				// The left and right edges are drawn twice as thick as the top and bottom.
 				border.SetWidth(2 * DefaultBorderWidth, 2 * DefaultBorderWidth, DefaultBorderWidth, DefaultBorderWidth);
-				// This reads LeftPadding and TopPadding before they are assigned below, so it uses
-				// their values at that moment.
+				// The paddings are assigned first, because the border box is sized from them.
+				LeftPadding = border.LeftWidth;
+				TopPadding = border.TopWidth;
 				borderControl.Width = LeftPadding + border.LeftWidth + border.RightWidth + textInput.Width;
 				borderControl.Height = TopPadding + border.TopWidth + border.BottomWidth + textInput.Height;
 				
@@ -68,8 +69,6 @@ namespace IxlaRel.OpenGL.UI.Settings
 				// The frame covers only the text input. Refresh widens the control for the label
 				// and minimum width.
 				Frame = new Rectangle(Point.Empty, new Size(textInput.Width, textInput.Height));
-				LeftPadding = border.LeftWidth;
-				TopPadding = border.TopWidth;
 			}
 			
 			// Public properties.
