@@ -95,6 +95,7 @@ namespace IxlaRel.OpenGL.UI.Controls
 		public void ShowModal(FNControl control)
 		{
 			HideModal(control);
+			modals.RemoveAll(modal => modal.Parent != RootControl);
 			modals.Add(control);
 			RootControl.Add(control);
 		}

@@ -172,9 +172,9 @@ namespace IxlaRel.OpenGL.UI.Controls
 
             set
             {
-                // Out-of-range values, including -1, leave the selection unchanged, contrary to
-                // the property summary. Setting a value also throws if items is null.
-                if ((value >= 0) && (value < items.Count))
+                // -1 deselects every item; other out-of-range values leave the selection
+                // unchanged. Setting a value throws if items is null.
+                if ((value >= -1) && (value < items.Count))
                 {
                     for (var i = 0; i < this.items.Count; i++)
                         this.items[i].Selected = (i == value);

@@ -160,7 +160,7 @@ namespace IxlaRel.OpenGL.UI.Controls
                         // With one item or none, Left and Right do nothing, but the key is still
                         // consumed. With no selection, Left lands on the last item.
                         if (items.Count > 1)
-                            SelectedIndex = (SelectedIndex + items.Count - 1) % items.Count;
+                            SelectedIndex = (Math.Max(SelectedIndex, 0) + items.Count - 1) % items.Count;
                         input.Handled = true;
                         break;
                     case FNKeyCode.Right:
@@ -338,10 +338,9 @@ namespace IxlaRel.OpenGL.UI.Controls
             // close the popup menu if there is one
             if (subMenu != null)
             {
-                // The submenu reference is not cleared here, so subMenu still points at the hidden
-                // popup.
                 canvas.HideModal(subMenu);
                 canvas.FocusControl = null;
+                this.subMenu = null;
             }
         }
     }
