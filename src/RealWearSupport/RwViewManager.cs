@@ -144,6 +144,9 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
 			// The view is created against the current container, which may still be null if
 			// SetViewsContainer has not been called yet.
 			var view = new RwView(this, context, name, viewsContainer, fnRootControl, hidden, modal);
+			// The root control learns its view, so a scroll area can register its voice commands.
+			if (fnRootControl != null)
+				fnRootControl.RwView = view;
 			rwViews.Add(view);
 			// A new view may be modal, or may sit above an existing modal view, so obscured states
 			// are recomputed on every add.
