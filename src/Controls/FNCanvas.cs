@@ -138,7 +138,6 @@ namespace IxlaRel.OpenGL.UI.Controls
 					action = FNInputAction.Move;
 					break;
 				case MotionEventActions.Up:
-				case MotionEventActions.Cancel:
 					action = FNInputAction.Up;
 					break;
 				default:

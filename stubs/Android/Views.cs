@@ -151,7 +151,6 @@ namespace Android.Views
 		Down = 0,
 		Up = 1,
 		Move = 2,
-		Cancel = 3,
 		HoverMove = 7,
 		Scroll = 8
 	}
