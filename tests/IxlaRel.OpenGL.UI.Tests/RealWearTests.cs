@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Text;
@@ -184,8 +183,7 @@ namespace IxlaRel.OpenGL.UI.Tests
 			Assert.Equal(42u, age.Value);
 
 			// the edit of the first field asked WearHF to rescan the screen half a second later
-			Thread.Sleep(800);
-			Assert.Equal(1, overlay.Rescans);
+			Assert.True(Ui.Eventually(() => overlay.Rescans == 1));
 		}
 
 		[Fact]

@@ -89,10 +89,11 @@ namespace IxlaRel.OpenGL.UI.Tests
 			Ui.Touch(canvas, MotionEventActions.Move, new Point(100, 100), 100);
 			Assert.Contains(bar.ThumbImageControl, canvas.DrawFrame().Drawn);
 			Ui.Touch(canvas, MotionEventActions.Up, new Point(100, 100), 1000);
+			var released = System.Diagnostics.Stopwatch.StartNew();
 			Assert.Contains(bar, canvas.DrawFrame().Drawn);
 
-			Thread.Sleep(TimeSpan.FromSeconds(FNScrollBar.HIDE_TIME_SECS + 0.3));
-			Assert.DoesNotContain(bar, canvas.DrawFrame().Drawn);
+			Assert.True(Ui.Eventually(() => !canvas.DrawFrame().Drawn.Contains(bar)));
+			Assert.True(released.Elapsed.TotalSeconds >= FNScrollBar.HIDE_TIME_SECS);
 			Assert.True(bar.Visible);
 		}
 
@@ -183,8 +184,7 @@ namespace IxlaRel.OpenGL.UI.Tests
 			canvas.DrawFrame();
 
 			int released = Fling(canvas, area);
-			Thread.Sleep(1000);
-			Assert.True(area.ContentOffset.Y > released + 50);
+			Assert.True(Ui.Eventually(() => area.ContentOffset.Y > released + 50));
 
 			Fling(canvas, area);
 			input.HasFocus = true;

@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Threading;
 using Android.App;
 using Android.Content.PM;
 using Android.Views;
@@ -59,6 +61,22 @@ namespace IxlaRel.OpenGL.UI.Tests
 			var e = MotionEvent.Obtain(0, 0, MotionEventActions.Scroll, at.X, at.Y, 0);
 			e.SetAxisValue(Axis.Vscroll, notches);
 			canvas.OnGenericMotionEvent(e);
+		}
+
+		/// <summary>
+		/// Waits until the condition holds (timers run on worker threads, which a busy machine
+		/// starts late); false when it still fails after five seconds.
+		/// </summary>
+		public static bool Eventually(Func<bool> condition)
+		{
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (clock.Elapsed > TimeSpan.FromSeconds(5))
+					return false;
+				Thread.Sleep(20);
+			}
+			return true;
 		}
 
 		public static void Key(FNCanvas canvas, Keycode key, MetaKeyStates meta = MetaKeyStates.None)
