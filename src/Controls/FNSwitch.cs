@@ -40,7 +40,8 @@ namespace IxlaRel.OpenGL.UI.Controls
 			set
 			{
 				on = value;
-				SetNeedsRefresh();
+				label.Text = on ? onText : offText;
+				BackgroundColor = on ? DefaultOnColor : DefaultOffColor;
 			}
 		}
 
@@ -57,9 +58,7 @@ namespace IxlaRel.OpenGL.UI.Controls
 		{
 			if (needsRefresh || force)
 			{
-				label.Text = on ? onText : offText;
 				label.Center = new Point(Width / 2, Height / 2);
-				BackgroundColor = on ? DefaultOnColor : DefaultOffColor;
 				base.Refresh(force);
 			}
 		}
