@@ -283,7 +283,7 @@ namespace IxlaRel.OpenGL.UI.Controls
         void ShowSubMenu(FNMenuItem item, bool selectFirstItem)
         {
             // make the specified item the selected one
-            item.Selected = true;
+            SelectedIndex = items.IndexOf(item);
 
             // update the selection state of all the popup items, and check if there are icons
             var showIcons = false;

@@ -42,35 +42,46 @@ namespace IxlaRel.OpenGL.UI.Controls
 		public bool ShowIcons { get; set; }
 
 		/// <summary>
-		/// Lays the visible items out in a column as wide as the widest, places the popup at the
-		/// given side of the anchor, extending to the right, shows it above everything and gives
-		/// it the keyboard focus. No animation runs.
+		/// Lays the visible items out in a column as wide as the widest and takes the size they need.
+		/// </summary>
+		public override void Refresh(bool force = false)
+		{
+			if (needsRefresh || force)
+			{
+				int width = 0, height = 0;
+				foreach (var item in items)
+				{
+					item.ShowIcon = ShowIcons;
+					item.ShowChevron = item.Items.Count > 0;
+					item.TextColor = DefaultPopupTextColor;
+					int itemWidth = item.TitleLabel.Font.StringSize(item.Title).Width + DefaultPadding + (ShowIcons ? DefaultHeight : 0) + (item.ShowChevron ? DefaultPadding : 0);
+					width = Math.Max(width, itemWidth);
+				}
+				foreach (var item in items)
+				{
+					if (item.Visible)
+					{
+						item.Frame = new Rectangle(0, height, width, DefaultHeight);
+						height += DefaultHeight;
+					}
+				}
+				Size = new Size(width, height);
+				base.Refresh(force);
+			}
+		}
+
+		/// <summary>
+		/// Places the popup at the given side of the anchor, extending to the right, shows it above
+		/// everything and gives it the keyboard focus. No animation runs.
 		/// </summary>
 		public void Show(FNControl anchor, FNMenuSide side, FNMenuDirection direction, bool animated)
 		{
-			int width = 0, height = 0;
-			foreach (var item in items)
-			{
-				item.ShowIcon = ShowIcons;
-				item.ShowChevron = item.Items.Count > 0;
-				item.TextColor = DefaultPopupTextColor;
-				int itemWidth = item.TitleLabel.Font.StringSize(item.Title).Width + DefaultPadding + (ShowIcons ? DefaultHeight : 0) + (item.ShowChevron ? DefaultPadding : 0);
-				width = Math.Max(width, itemWidth);
-			}
-			foreach (var item in items)
-			{
-				if (item.Visible)
-				{
-					item.Frame = new Rectangle(0, height, width, DefaultHeight);
-					height += DefaultHeight;
-				}
-			}
 			var location = canvas.CanvasLocation(anchor);
 			if (side == FNMenuSide.Bottom)
 				location.Y += anchor.Height;
 			else
 				location.X += anchor.Width;
-			Frame = new Rectangle(location, new Size(width, height));
+			Location = location;
 			canvas.ShowModal(this);
 			HasFocus = true;
 		}

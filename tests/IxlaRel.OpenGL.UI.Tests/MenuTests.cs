@@ -39,6 +39,7 @@ namespace IxlaRel.OpenGL.UI.Tests
 
 		void Hover(FNControl control)
 		{
+			canvas.DrawFrame();
 			var at = Ui.CenterOf(control);
 			canvas.OnGenericMotionEvent(MotionEvent.Obtain(0, 0, MotionEventActions.HoverMove, at.X, at.Y, 0));
 		}
@@ -55,6 +56,7 @@ namespace IxlaRel.OpenGL.UI.Tests
 			var popup = Assert.Single(Popups);
 			Assert.Equal(new[] { open, save }, popup.Controls.OfType<FNMenuItem>());
 			Assert.Equal(new Point(file.X, bar.Height), popup.Location);
+			canvas.DrawFrame();
 			Assert.True(open.Y < save.Y);
 			Ui.Tap(file);
 			Assert.Empty(Popups);
@@ -69,6 +71,8 @@ namespace IxlaRel.OpenGL.UI.Tests
 			Ui.Tap(file);
 			Hover(view);
 			Assert.Same(view, Assert.Single(Popups).ParentItem);
+			Assert.Equal(new[] { false, true }, bar.Items.Select(item => item.Selected));
+			Assert.Equal(1, bar.SelectedIndex);
 
 			bar.Close();
 			Assert.Empty(Popups);
@@ -115,6 +119,22 @@ namespace IxlaRel.OpenGL.UI.Tests
 			Ui.Key(canvas, Keycode.Enter);
 			Assert.Equal((1, 1), (opens, saves));
 			Assert.Empty(Popups);
+		}
+
+		[Fact]
+		public void AnItemAddedToAnOpenPopupIsLaidOutBelowTheLast()
+		{
+			Ui.Tap(file);
+			canvas.DrawFrame();
+			var popup = Assert.Single(Popups);
+			int height = popup.Height;
+			var find = new FNMenuItem(canvas, "find", "Find");
+			file.Items.Add(find);
+			canvas.DrawFrame();
+			Assert.Equal(save.Bottom, find.Y);
+			Assert.Equal(height + find.Height, popup.Height);
+			Ui.Tap(open);
+			Assert.Equal((1, 0), (opens, saves));
 		}
 
 		[Fact]

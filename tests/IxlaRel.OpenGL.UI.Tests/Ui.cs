@@ -43,7 +43,14 @@ namespace IxlaRel.OpenGL.UI.Tests
 			Touch(canvas, MotionEventActions.Up, at);
 		}
 
-		public static void Tap(FNControl control) => Tap(control.Canvas, CenterOf(control));
+		/// <summary>
+		/// Draws a frame first, as the host does, so the control is tapped where it is shown.
+		/// </summary>
+		public static void Tap(FNControl control)
+		{
+			control.Canvas.DrawFrame();
+			Tap(control.Canvas, CenterOf(control));
+		}
 
 		/// <summary>
 		/// Presses, moves by (dx, dy) and releases after a pause, so nothing flings.
