@@ -5,7 +5,9 @@ using System.Numerics;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
+using Android.Text;
 using Android.Views;
+using Android.Views.InputMethods;
 
 namespace IxlaRel.OpenGL.UI.Controls
 {
@@ -26,7 +28,7 @@ namespace IxlaRel.OpenGL.UI.Controls
 
 		public FNCanvas(Context context) : base(context)
 		{
-			SoftInput = new FNSoftInput();
+			SoftInput = new FNSoftInput(this);
 			RootControl = new FNControl(this, "root");
 		}
 
@@ -182,10 +184,60 @@ namespace IxlaRel.OpenGL.UI.Controls
 			if ((e.MetaState & MetaKeyStates.AltOn) != 0)
 				modifiers |= FNModifierKeys.Alt;
 			var key = KeyCodeOf(keyCode);
-			var input = new FNKeyInput(key, modifiers, key == FNKeyCode.None ? (char)e.UnicodeChar : '\0');
+			return SendKeyInput(new FNKeyInput(key, modifiers, key == FNKeyCode.None ? (char)e.UnicodeChar : '\0'));
+		}
+
+		bool SendKeyInput(FNKeyInput input)
+		{
 			for (var control = focusControl; control != null && !input.Handled; control = control.Parent)
 				control.HandleKeyInput(input);
 			return input.Handled;
+		}
+
+		/// <summary>
+		/// The canvas is a text editor while a text input has the soft keyboard.
+		/// </summary>
+		public override bool OnCheckIsTextEditor()
+		{
+			return SoftInput.Visible;
+		}
+
+		/// <summary>
+		/// Gives the keyboard the input type of the text input's keyboard type, and a connection
+		/// that types the committed text into the focused control.
+		/// </summary>
+		public override IInputConnection OnCreateInputConnection(EditorInfo outAttrs)
+		{
+			switch ((SoftInput.TextInput as FNTextInput)?.KeyboardType)
+			{
+				case FNTextInputKeyboardType.Email:
+					outAttrs.InputType = InputTypes.ClassText | InputTypes.TextVariationEmailAddress;
+					break;
+				case FNTextInputKeyboardType.Number:
+					outAttrs.InputType = InputTypes.ClassNumber;
+					break;
+				default:
+					outAttrs.InputType = InputTypes.ClassText;
+					break;
+			}
+			return new TextInputConnection(this);
+		}
+
+		class TextInputConnection : BaseInputConnection
+		{
+			readonly FNCanvas canvas;
+
+			public TextInputConnection(FNCanvas canvas) : base(canvas, false)
+			{
+				this.canvas = canvas;
+			}
+
+			public override bool CommitText(Java.Lang.ICharSequence text, int newCursorPosition)
+			{
+				foreach (char c in text.ToString())
+					canvas.SendKeyInput(new FNKeyInput(FNKeyCode.None, FNModifierKeys.None, c));
+				return true;
+			}
 		}
 
 		static FNKeyCode KeyCodeOf(Keycode keyCode)

@@ -20,6 +20,8 @@ namespace Android.Content
 		/// </summary>
 		internal View FocusedView;
 
+		internal readonly Android.OS.IBinder WindowToken = new Android.OS.Binder();
+
 		public string PackageName { get; set; }
 
 		public PackageManager PackageManager { get; } = new PackageManager();

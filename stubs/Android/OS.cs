@@ -4,6 +4,17 @@ using System.Threading.Tasks;
 
 namespace Android.OS
 {
+	public interface IBinder
+	{
+	}
+
+	/// <summary>
+	/// A token object; the stand-in gives one to each context's window.
+	/// </summary>
+	public class Binder : Java.Lang.Object, IBinder
+	{
+	}
+
 	public class Looper
 	{
 		public static Looper MainLooper { get; } = new Looper();

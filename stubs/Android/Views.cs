@@ -35,6 +35,7 @@ namespace Android.Views
 		public int Width { get; private set; }
 		public int Height { get; private set; }
 		public bool IsFocused => Context.FocusedView == this;
+		public Android.OS.IBinder WindowToken => Context.WindowToken;
 
 		public event EventHandler Click;
 
@@ -91,6 +92,10 @@ namespace Android.Views
 		public virtual bool OnGenericMotionEvent(MotionEvent e) => false;
 
 		public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
+
+		public virtual bool OnCheckIsTextEditor() => false;
+
+		public virtual Android.Views.InputMethods.IInputConnection OnCreateInputConnection(Android.Views.InputMethods.EditorInfo outAttrs) => null;
 	}
 
 	public class ViewGroup : View
@@ -269,21 +274,85 @@ namespace Android.Views.InputMethods
 		Done = 6
 	}
 
+	public enum HideSoftInputFlags
+	{
+		None = 0
+	}
+
+	public class EditorInfo
+	{
+		public Android.Text.InputTypes InputType;
+	}
+
+	public interface IInputConnection
+	{
+		bool CommitText(Java.Lang.ICharSequence text, int newCursorPosition);
+	}
+
+	public class BaseInputConnection : Java.Lang.Object, IInputConnection
+	{
+		public BaseInputConnection(View targetView, bool fullEditor)
+		{
+		}
+
+		/// <summary>
+		/// The stand-in keeps no editable text, so the base takes none; views override this.
+		/// </summary>
+		public virtual bool CommitText(Java.Lang.ICharSequence text, int newCursorPosition) => false;
+	}
+
+	public static class IInputConnectionExtensions
+	{
+		public static bool CommitText(this IInputConnection connection, string text, int newCursorPosition)
+		{
+			return connection.CommitText(new Android.Text.SpannableStringBuilder(text), newCursorPosition);
+		}
+	}
+
 	public class InputMethodManager
 	{
 		View servedView;
 
 		/// <summary>
-		/// Opens the soft keyboard for a focused view.
+		/// Opens the soft keyboard for a focused view. For a text editor it asks the view for its
+		/// connection, as the device does; EditorInfo and Connection hold them while it is shown.
 		/// </summary>
 		public bool ShowSoftInput(View view, int flags)
 		{
 			if (!view.IsFocused)
 				return false;
 			servedView = view;
+			EditorInfo = null;
+			Connection = null;
+			if (view.OnCheckIsTextEditor())
+			{
+				EditorInfo = new EditorInfo();
+				Connection = view.OnCreateInputConnection(EditorInfo);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Closes the soft keyboard when it is shown for a view of the window.
+		/// </summary>
+		public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags)
+		{
+			if (servedView == null || servedView.WindowToken != windowToken)
+				return false;
+			servedView = null;
+			EditorInfo = null;
+			Connection = null;
 			return true;
 		}
 
 		public bool IsActive(View view) => servedView == view && view.IsFocused;
+
+		/// <summary>
+		/// The stand-in's keyboard: what the served text editor filled in, and the connection it
+		/// returned; null while hidden.
+		/// </summary>
+		public EditorInfo EditorInfo { get; private set; }
+
+		public IInputConnection Connection { get; private set; }
 	}
 }

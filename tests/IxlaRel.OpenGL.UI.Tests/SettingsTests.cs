@@ -1,5 +1,8 @@
 using System.Drawing;
+using Android.Content;
+using Android.Text;
 using Android.Views;
+using Android.Views.InputMethods;
 using IxlaRel.OpenGL.UI.Controls;
 using IxlaRel.OpenGL.UI.Settings;
 using Xunit;
@@ -112,6 +115,31 @@ namespace IxlaRel.OpenGL.UI.Tests
 			Assert.Equal("cm", item.Units);
 			Ui.Tap(item.RightControl);
 			Assert.Equal("mm", item.Units);
+		}
+
+		[Fact]
+		public void TextRowsOpenTheSoftKeyboardOfTheirTypeAndTakeWhatItCommits()
+		{
+			var canvas = Ui.Canvas(out var activity, touchScreen: true);
+			var keyboard = (InputMethodManager)activity.GetSystemService(Context.InputMethodService);
+			var email = Row(canvas, new FNTextInputItem(canvas, "email", "Email", FNTextInputKeyboardType.Email));
+			Ui.Tap(email.TextInput);
+			Assert.True(keyboard.IsActive(canvas));
+			Assert.Equal(InputTypes.ClassText | InputTypes.TextVariationEmailAddress, keyboard.EditorInfo.InputType);
+			keyboard.Connection.CommitText("ann@example.org", 1);
+			Assert.Equal("ann@example.org", email.Value);
+
+			var count = Row(canvas, new FNUIntInputItem(canvas, "count", "Count", 0, 0, new[] { "mm" }));
+			Ui.Tap(count.Input);
+			Assert.Equal(InputTypes.ClassNumber, keyboard.EditorInfo.InputType);
+			keyboard.Connection.CommitText("4x2", 1);
+			Assert.Equal(42u, count.Value);
+
+			var level = Row(canvas, new FNSliderInputItem(canvas, "level", "Level"));
+			Ui.Tap(level.TextInput);
+			Assert.NotNull(keyboard.Connection);
+			Ui.Key(canvas, Keycode.Enter);
+			Assert.Null(keyboard.Connection);
 		}
 
 		[Fact]
