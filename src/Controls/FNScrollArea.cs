@@ -108,8 +108,9 @@ namespace IxlaRel.OpenGL.UI.Controls
 						hScrollBar.Refresh(force);
 						hScrollBar.Frame = new Rectangle(0, Height - hScrollBar.Height, Width - (vScrollBar.Visible ? vScrollBar.Width : 0), hScrollBar.Height);
 						// The thumb is proportional to the visible fraction: visible 300, bar 300,
-						// content 900 gives 100, unless minHThumbWidth is larger.
-						int width = Math.Max(minHThumbWidth, (VisibleContentSize.Width * hScrollBar.Width) / contentArea.Width);
+						// content 900 gives 100, unless minHThumbWidth is larger. Content with no
+						// width yet gives the whole bar.
+						int width = Math.Max(minHThumbWidth, contentArea.Width > 0 ? (VisibleContentSize.Width * hScrollBar.Width) / contentArea.Width : hScrollBar.Width);
 						if (width != hScrollBar.ThumbImageControl.Width)
 						{
 							hScrollBar.ThumbImageControl.Width = width;
@@ -126,7 +127,7 @@ namespace IxlaRel.OpenGL.UI.Controls
 					{
 						vScrollBar.Refresh(force);
 						vScrollBar.Frame = new Rectangle(Width - vScrollBar.Width, 0, vScrollBar.Width, Height - (hScrollBar.Visible ? hScrollBar.Height : 0));
-						int height = Math.Max(minVThumbHeight, (VisibleContentSize.Height * vScrollBar.Height) / contentArea.Height);
+						int height = Math.Max(minVThumbHeight, contentArea.Height > 0 ? (VisibleContentSize.Height * vScrollBar.Height) / contentArea.Height : vScrollBar.Height);
 						if (height != vScrollBar.ThumbImageControl.Height)
 						{
 							vScrollBar.ThumbImageControl.Height = height;

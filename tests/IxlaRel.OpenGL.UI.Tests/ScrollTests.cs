@@ -172,6 +172,13 @@ namespace IxlaRel.OpenGL.UI.Tests
 			canvas.FocusControl = area;
 			Assert.False(canvas.OnKeyDown(Keycode.DpadRight, new KeyEvent(KeyEventActions.Down, Keycode.DpadRight, MetaKeyStates.ShiftOn)));
 			Assert.True(canvas.OnKeyDown(Keycode.DpadRight, new KeyEvent(KeyEventActions.Down, Keycode.DpadRight)));
+
+			// bars always shown before the content has a size have thumbs the length of the bar
+			var empty = Area(canvas, Size.Empty);
+			empty.HorizontalScrollBarVisibility = empty.VerticalScrollBarVisibility = FNScrollBarVisibility.Always;
+			canvas.DrawFrame();
+			Assert.Equal(empty.HorizontalScrollBar.Width, empty.HorizontalScrollBar.ThumbImageControl.Width);
+			Assert.Equal(empty.VerticalScrollBar.Height, empty.VerticalScrollBar.ThumbImageControl.Height);
 		}
 
 		[Fact]
