@@ -248,6 +248,7 @@ namespace IxlaRel.OpenGL.UI.Settings
 			sliderTextInput = new SliderTextInput(canvas, "textInput", null, FNCanvas.Scale(40), new EventHandler(HandleTextInputChanged), labelText, MinimumTextWidth);
 			RightControl = sliderTextInput;
 			InputTypes = FNInputType.Tab;
+			SetText();
 		}
 		
 		// open control functions

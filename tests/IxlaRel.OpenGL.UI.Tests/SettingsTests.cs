@@ -222,12 +222,12 @@ namespace IxlaRel.OpenGL.UI.Tests
 		public void SliderInputRowKeepsSliderAndBoxInStep()
 		{
 			var canvas = Ui.Canvas(out _);
-			var item = Row(canvas, new FNSliderInputItem(canvas, "level", "Level", minPosition: 0, maxPosition: 100));
+			var item = Row(canvas, new FNSliderInputItem(canvas, "level", "Level", minPosition: 0, maxPosition: 100, position: 30));
 			var box = item.TextInput;
 
-			// taking the focus shows the position, which is deleted before typing
+			// the box shows the first position, which is deleted before typing
+			Assert.Equal(30f.ToString("n2"), box.Text);
 			Ui.Tap(box);
-			Assert.Equal(0f.ToString("n2"), box.Text);
 			while (box.Text.Length > 0)
 				Ui.Key(canvas, Keycode.Del);
 			Ui.Type(canvas, "250");
