@@ -52,7 +52,7 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
             // Password input keeps its number or text class; without either flag the default input
             // type is left unchanged.
             if (passwordType)
-                aEditText.InputType = (numberType ? InputTypes.ClassNumber : InputTypes.ClassText) | InputTypes.TextVariationPassword;
+                aEditText.InputType = numberType ? InputTypes.ClassNumber | InputTypes.NumberVariationPassword : InputTypes.ClassText | InputTypes.TextVariationPassword;
             else if (numberType)
                 aEditText.InputType = InputTypes.ClassNumber;
             // The watcher pushes each edit back to the wrapped control.

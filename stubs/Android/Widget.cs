@@ -115,6 +115,7 @@ namespace Android.Text
 	{
 		ClassText = 0x1,
 		ClassNumber = 0x2,
+		NumberVariationPassword = 0x10,
 		TextVariationEmailAddress = 0x20,
 		TextVariationPassword = 0x80
 	}

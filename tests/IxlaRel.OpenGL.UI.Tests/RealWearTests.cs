@@ -178,7 +178,7 @@ namespace IxlaRel.OpenGL.UI.Tests
 
 			Assert.True(Speak("Enter Age"));
 			field = (EditText)activity.CurrentFocus;
-			Assert.Equal(InputTypes.ClassNumber | InputTypes.TextVariationPassword, field.InputType);
+			Assert.Equal(InputTypes.ClassNumber | InputTypes.NumberVariationPassword, field.InputType);
 			field.Text = "42";
 			Assert.Equal(42u, age.Value);
 
