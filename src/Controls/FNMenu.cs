@@ -137,6 +137,9 @@ namespace IxlaRel.OpenGL.UI.Controls
                     canvas.Resized -= canvasResizedHandler;
             }
 
+            // A caller's list outlives the menu, so the menu stops listening to it.
+            if (this.items != null)
+                this.items.ListChanged -= HandleListChanged;
             this.items = null;
             this.subMenu = null;
             this.itemsControlsList = null;

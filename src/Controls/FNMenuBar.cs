@@ -114,6 +114,11 @@ namespace IxlaRel.OpenGL.UI.Controls
                     canvas.Resized -= canvasResizedHandler;
             }
 
+            if (this.items != null)
+            {
+                this.items.ListChanged -= HandleListChanged;
+                this.items.ListChanged -= UpdateItemColors;
+            }
             this.items = null;
             this.canvasResizedHandler = null;
             this.itemTappedHandler = null;
