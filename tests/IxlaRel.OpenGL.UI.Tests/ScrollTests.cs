@@ -88,12 +88,13 @@ namespace IxlaRel.OpenGL.UI.Tests
 			Ui.Touch(canvas, MotionEventActions.Down, new Point(100, 150), 0);
 			Ui.Touch(canvas, MotionEventActions.Move, new Point(100, 100), 100);
 			Assert.Contains(bar.ThumbImageControl, canvas.DrawFrame().Drawn);
-			Ui.Touch(canvas, MotionEventActions.Up, new Point(100, 100), 1000);
+			// the hide timer starts inside the release; a timer may fire a few ms before its time
 			var released = System.Diagnostics.Stopwatch.StartNew();
+			Ui.Touch(canvas, MotionEventActions.Up, new Point(100, 100), 1000);
 			Assert.Contains(bar, canvas.DrawFrame().Drawn);
 
 			Assert.True(Ui.Eventually(() => !canvas.DrawFrame().Drawn.Contains(bar)));
-			Assert.True(released.Elapsed.TotalSeconds >= FNScrollBar.HIDE_TIME_SECS);
+			Assert.True(released.Elapsed.TotalSeconds >= FNScrollBar.HIDE_TIME_SECS - 0.05);
 			Assert.True(bar.Visible);
 		}
 
