@@ -26,7 +26,7 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
 		/// overlay.
 		/// </summary>
 		const string INTENT_UPDATE_HELP_COMMANDS =	"com.realwear.wearhf.intent.action.UPDATE_HELP_COMMANDS";
-		const string INTEXT_EXTRA_HELP_COMMANDS =	"com.realwear.wearhf.intent.extra.HELP_COMMANDS";
+		const string INTENT_EXTRA_HELP_COMMANDS =	"com.realwear.wearhf.intent.extra.HELP_COMMANDS";
 		const string INTENT_EXTRA_SOURCE_PACKAGE =	"com.realwear.wearhf.intent.extra.SOURCE_PACKAGE";
 		/// <summary>
 		/// Broadcast action asking WearHF to rescan the UI; it is sent without a target package.
@@ -271,7 +271,7 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
 				var helpStrings = enableHelpInfo ? GetHelpInfo() : new List<string>();
 
 				var intent = new Intent(INTENT_UPDATE_HELP_COMMANDS);
-				intent.PutStringArrayListExtra(INTEXT_EXTRA_HELP_COMMANDS, helpStrings);
+				intent.PutStringArrayListExtra(INTENT_EXTRA_HELP_COMMANDS, helpStrings);
 				intent.PutExtra(INTENT_EXTRA_SOURCE_PACKAGE, context.PackageName);
 				// The broadcast is limited to the WearHF package so that only that package
 				// receives the command list.
@@ -310,25 +310,25 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
 		{
 			// Bucket order sets overlay order: each command goes into the first bucket whose verb
 			// prefix matches it. The trailing space means "Showcase" does not match "Show ".
-			var sortedList1 = new List<Tuple<string, List<string>>>();
-			sortedList1.Add(new Tuple<string, List<string>>("Show ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Hide ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Set ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Start ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Stop ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Telestrate ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Toggle ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Scroll ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Select ", new List<string>()));
-			sortedList1.Add(new Tuple<string, List<string>>("Enter ", new List<string>()));
+			var verbCommandLists = new List<Tuple<string, List<string>>>();
+			verbCommandLists.Add(new Tuple<string, List<string>>("Show ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Hide ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Set ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Start ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Stop ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Telestrate ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Toggle ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Scroll ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Select ", new List<string>()));
+			verbCommandLists.Add(new Tuple<string, List<string>>("Enter ", new List<string>()));
 
 			// Second-pass buckets match on a trailing noun and apply only to commands that no verb
 			// prefix claimed. For example, "Open File" lands here, but "Show File" stays under
 			// "Show ".
-			var sortedList2 = new List<Tuple<string, List<string>>>();
-			sortedList2.Add(new Tuple<string, List<string>>(" Telestration", new List<string>()));
-			sortedList2.Add(new Tuple<string, List<string>>(" Picture", new List<string>()));
-			sortedList2.Add(new Tuple<string, List<string>>(" File", new List<string>()));
+			var nounCommandLists = new List<Tuple<string, List<string>>>();
+			nounCommandLists.Add(new Tuple<string, List<string>>(" Telestration", new List<string>()));
+			nounCommandLists.Add(new Tuple<string, List<string>>(" Picture", new List<string>()));
+			nounCommandLists.Add(new Tuple<string, List<string>>(" File", new List<string>()));
 
 			var unsortedList = new List<string>();
 
@@ -342,11 +342,11 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
 					{
 						bool foundSortedCommand = false;
 
-						foreach (var cmdList in sortedList1)
+						foreach (var verbCommandList in verbCommandLists)
 						{
-							if (str.StartsWith(cmdList.Item1))
+							if (str.StartsWith(verbCommandList.Item1))
 							{
-								cmdList.Item2.Add(str);
+								verbCommandList.Item2.Add(str);
 								foundSortedCommand = true;
 								break;
 							}
@@ -354,11 +354,11 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
 
 						if (!foundSortedCommand)
 						{
-							foreach (var cmdList2 in sortedList2)
+							foreach (var nounCommandList in nounCommandLists)
 							{
-								if (str.EndsWith(cmdList2.Item1))
+								if (str.EndsWith(nounCommandList.Item1))
 								{
-									cmdList2.Item2.Add(str);
+									nounCommandList.Item2.Add(str);
 									foundSortedCommand = true;
 									break;
 								}
@@ -376,18 +376,18 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
 			// next.
 			helpStrings.Add(tooltipsState ? FNRes.Str.HideTooltips : FNRes.Str.ShowTooltips);
 
-			foreach (var cmdList in sortedList1)
+			foreach (var verbCommandList in verbCommandLists)
 			{
 				// Each non-empty bucket becomes a single comma-joined overlay line, such as "Show
 				// Map, Show Grid", and empty buckets are skipped.
-				if (cmdList.Item2.Count > 0)
-					helpStrings.Add(String.Join(", ", cmdList.Item2));
+				if (verbCommandList.Item2.Count > 0)
+					helpStrings.Add(String.Join(", ", verbCommandList.Item2));
 			}
 
-			foreach (var cmdList2 in sortedList2)
+			foreach (var nounCommandList in nounCommandLists)
 			{
-				if (cmdList2.Item2.Count > 0)
-					helpStrings.Add(String.Join(", ", cmdList2.Item2));
+				if (nounCommandList.Item2.Count > 0)
+					helpStrings.Add(String.Join(", ", nounCommandList.Item2));
 			}
 
 			// Unmatched commands come last, one per line, in view order.
