@@ -240,7 +240,7 @@ namespace IxlaRel.OpenGL.UI.Controls
 			if (input.Action == FNInputAction.Wheel && vScrollBar.Visible)
 			{
 				// Divides by 120 per wheel notch, giving a signed notch count.
-				float delta = (float)input.Delta / 120.0f;
+				float delta = input.Delta / 120.0f;
 				float pageJump = Height / 10.0f;
 				float maxScroll = contentArea.Height - VisibleContentSize.Height;
 				// When one tenth of the height exceeds the whole range, a notch jumps straight to

@@ -351,9 +351,9 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
             offset.Offset((int)e.GetX(), (int)e.GetY());
             // The event is rewritten in place and passed on, so the drawn control under the
             // invisible button receives the touch.
-            e.SetLocation((float)offset.X, (float)offset.Y);
+            e.SetLocation(offset.X, offset.Y);
 
-            ((View)rwView.RwViewMgr.canvas).OnTouchEvent(e);
+            rwView.RwViewMgr.canvas.OnTouchEvent(e);
 
             // Always consumed so the invisible native view does not handle the touch itself.
             return true;

@@ -124,10 +124,9 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
             {
                 if (!hidden)
                 {
-                    FNControl control = fnRootControl;
                     // With no root control the view counts as visible; otherwise the control must
                     // be both visible and enabled.
-                    if (control != null ? control.Visible && control.Enabled : true)
+                    if (fnRootControl != null ? fnRootControl.Visible && fnRootControl.Enabled : true)
                     {
                         if (rwParentView == null)
                             return true;
@@ -453,10 +452,7 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
         /// <returns></returns>
         public bool HasChild(RwView childView)
         {
-            bool hasChild = false;
-            if (rwChildViews.Contains(childView))
-                hasChild = true;
-            return hasChild;
+            return rwChildViews.Contains(childView);
         }
 
         /// <summary>
@@ -470,7 +466,7 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
             string str = $"[{GetType().Name}] Name: '{name}', fnRootControl: {(fnRootControl != null ? "yes" : "no")}, rwParentView: {(rwParentView != null ? rwParentView.Name : "<none>")}, modal: {modal}, hidden: {hidden}, obscured: {obscured}, ShowView: {ShowView}";
             for (int i = 0; i < margin; i++)
                 str = " " + str;
-            Android.Util.Log.Debug(TAG, str);
+            Log.Debug(TAG, str);
 
             foreach (RwControl rwControl in rwControls)
             {

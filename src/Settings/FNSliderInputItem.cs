@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using IxlaRel.OpenGL.UI;
 using IxlaRel.OpenGL.UI.Controls;
 using Math = System.Math;
 
@@ -245,7 +244,7 @@ namespace IxlaRel.OpenGL.UI.Settings
 
 			// Create the text input
 			// Set up the layout.
-			sliderTextInput = new SliderTextInput(canvas, "textInput", null, FNCanvas.Scale(40), new EventHandler(HandleTextInputChanged), labelText, MinimumTextWidth);
+			sliderTextInput = new SliderTextInput(canvas, "textInput", null, FNCanvas.Scale(40), HandleTextInputChanged, labelText, MinimumTextWidth);
 			RightControl = sliderTextInput;
 			InputTypes = FNInputType.Tab;
 			SetText();
