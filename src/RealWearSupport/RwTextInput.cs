@@ -24,8 +24,6 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
         /// </summary>
         public RwTextInput(string name, RwView rwView, RwFnControlWrapper fnControlWrapper, string command, bool numberType, bool passwordType, bool hfPersist, bool supportTooltips, System.Drawing.Point offset, System.Drawing.Point editTextOffset, TextOrientation orientation, bool refreshUiOnEdit) : base($"RwTextInput[{name}]", rwView, fnControlWrapper, command, true, hfPersist, supportTooltips, orientation)
         {
-            // Reassigns the field the base constructor already set.
-            this.fnControlWrapper = fnControlWrapper;
             this.refreshUiOnEdit = refreshUiOnEdit;
 
             // The button is the speakable target; speaking it focuses the hidden edit field below.
@@ -45,7 +43,6 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
             aEditText.SetTextColor(Color.Transparent);
             aEditText.SetBackgroundColor(Color.Transparent);
             aEditText.SetCursorVisible(false);
-            this.command = command;
             // The edit field itself is never given a voice overlay; only the button is announced.
             aEditText.ContentDescription = HF_NO_OVERLAY;
             aEditText.ImeOptions = ImeAction.Done;
