@@ -21,7 +21,7 @@ namespace IxlaRel.OpenGL.UI.Controls
         /// Holds the margins already scaled by Zoom; the raw values above are kept unscaled so that
         /// later zoom changes do not compound.
         /// </summary>
-        Size MarginSize;
+        Size marginSize;
 
         public enum Margin { Top, Bottom, Left, Right }
 
@@ -145,10 +145,10 @@ namespace IxlaRel.OpenGL.UI.Controls
         /// </summary>
         public Size Margins
         {
-            get { return MarginSize; }
+            get { return marginSize; }
             set
             {
-                MarginSize = value;
+                marginSize = value;
                 UpdateSize();
             }
         }
