@@ -76,12 +76,12 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
 						return false;
 					}
 					
-					// If the control is inside a scrol area, also check if the control is within the bounds of the scroll area.
+					// If the control is inside a scroll area, also check if the control is within the bounds of the scroll area.
 					var scrollArea = parent as FNScrollArea;
 					if (scrollArea != null)
 					{
 						int scrollAreaTop = scrollArea.Canvas.CanvasLocation(scrollArea).Y;
-						int scrollAreaBottom = scrollArea.Canvas.CanvasLocation(scrollArea).Y + scrollArea.Height;
+						int scrollAreaBottom = scrollAreaTop + scrollArea.Height;
 						int fnControlTop = fnControl.Canvas.CanvasLocation(fnControl).Y;
 						
 						// Inside a scroll area, the control is active only while its vertical
