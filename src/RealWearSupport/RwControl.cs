@@ -260,7 +260,7 @@ namespace IxlaRel.OpenGL.UI.RealWearSupport
             string details = GetDetails();
             // Class.FromType gives the Java simple name of the runtime type, so subclasses log
             // under their own name.
-            string str = $"[{Class.FromType(GetType()).SimpleName}] Name: '{name}', shown: {shown}, fnpos: {fnControlWrapper.Position.ToString()}, pos: {fnControlPos.ToString()}" + (details != "" ? $", details: {details}" : "");
+            string str = $"[{Class.FromType(GetType()).SimpleName}] Name: '{name}', shown: {shown}, fnpos: {fnControlWrapper.Position}, pos: {fnControlPos}" + (details != "" ? $", details: {details}" : "");
             for (int i = 0; i < margin; i++)
                 str = " " + str;
             Android.Util.Log.Debug(TAG, str);
